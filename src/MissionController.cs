@@ -466,7 +466,7 @@ public class MissionController : MonoBehaviour
     /// Refreshes the texts and bars. Only types 0 and 3 show progress bars, each capped at its
     /// goal.
     /// </summary>
-    private void ActualizarMisiones()
+    public void ActualizarMisiones()
     {
         for (int i = 0; i < 3; i++)
         {
