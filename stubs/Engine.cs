@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public class Object
     {
@@ -86,7 +86,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
@@ -124,7 +123,7 @@ namespace UnityEngine
             set => localPosition = padre == null ? value : value - padre.position;
         }
 
-        public Transform parent { get => padre; set => SetParent(value); }
+        public Transform parent => padre;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 

@@ -7,9 +7,9 @@ using System.Linq;
 namespace UnityEngine
 {
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
+    public enum RigidbodyConstraints2D { FreezePositionX = 1, FreezeRotation = 2 }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public class Rigidbody2D : Component
     {
@@ -20,7 +20,7 @@ namespace UnityEngine
         /// <summary>The mass is 1, so an impulse adds the force to the velocity.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            velocity += force * (mode == ForceMode2D.Impulse ? 1 : Time.deltaTime);
+            velocity += force;
         }
     }
 

@@ -44,8 +44,7 @@ namespace UnityEngine.UI
     public class Slider : MonoBehaviour
     {
         float valor, maximo = 1;
-        public float minValue => 0;
-        public float value { get => valor; set => valor = System.Math.Clamp(value, minValue, maximo); }
+        public float value { get => valor; set => valor = System.Math.Clamp(value, 0, maximo); }
         public float maxValue { get => maximo; set { maximo = value; this.value = valor; } }
     }
 
