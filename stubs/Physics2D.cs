@@ -62,7 +62,7 @@ namespace UnityEngine
     {
         static HashSet<(BoxCollider2D, BoxCollider2D)> tocando = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
-        static IEnumerable<T> Active<T>() =>
+        static List<T> Active<T>() =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToList();
 
         /// <summary>With a zero direction, the first active collider whose box holds the point.</summary>
@@ -81,7 +81,7 @@ namespace UnityEngine
                 rb.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
             }
 
-            var cajas = Active<BoxCollider2D>().ToList();
+            var cajas = Active<BoxCollider2D>();
             var ahora = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < cajas.Count; i++)
             {
