@@ -82,16 +82,15 @@ namespace UnityEngine
             }
 
             var cajas = Active<BoxCollider2D>();
+            var cuerpos = cajas.Select(c => c.GetComponentInParent<Rigidbody2D>()).ToList();
             var ahora = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < cajas.Count; i++)
             {
                 for (int j = i + 1; j < cajas.Count; j++)
                 {
                     BoxCollider2D a = cajas[i], b = cajas[j];
-                    var ra = a.GetComponentInParent<Rigidbody2D>();
-                    var rb = b.GetComponentInParent<Rigidbody2D>();
                     // Colliders of one body never meet, and two static ones are not tested.
-                    if (ra == rb || !a.Holds(b.transform.position, b.Extent())) continue;
+                    if (cuerpos[i] == cuerpos[j] || !a.Holds(b.transform.position, b.Extent())) continue;
                     ahora.Add((a, b));
                     if (tocando.Contains((a, b))) continue;
                     if (a.isTrigger || b.isTrigger)
