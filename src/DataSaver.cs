@@ -20,9 +20,10 @@ public class DataSaver : MonoBehaviour
     private void Awake()
     {
         ds = this;
-        if (File.Exists(Ruta()))
+        string ruta = Ruta();
+        if (File.Exists(ruta))
         {
-            savedData = JsonUtility.FromJson<SavedData>(File.ReadAllText(Ruta()));
+            savedData = JsonUtility.FromJson<SavedData>(File.ReadAllText(ruta));
         }
         else
         {
