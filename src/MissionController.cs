@@ -52,8 +52,8 @@ public class MissionController : MonoBehaviour
 
     private void Start()
     {
-        // In the tutorial no missions are created and BoolMision stays empty, so Update and
-        // InteractuarMisionCompleta cannot index slots 0 to 2 there.
+        // In the tutorial no missions are created and BoolMision stays empty, so Update skips
+        // InteractuarMisionCompleta there and indexes no slot.
         if (GameManager.gm.enTutorial == false)
         {
             if (GameManager.gm.existePartida == false)
@@ -104,8 +104,10 @@ public class MissionController : MonoBehaviour
 
     private void Update()
     {
-
-        InteractuarMisionCompleta();
+        if (GameManager.gm.enTutorial == false)
+        {
+            InteractuarMisionCompleta();
+        }
 
         //Cuando la mision sea completada
         for (int i = 0; i < BoolMision.Count; i++)
@@ -124,7 +126,7 @@ public class MissionController : MonoBehaviour
         misionCompletada.completada = false;
 
         //numero random
-        misionCompletada.tipo = Random.Range(0, 2);
+        misionCompletada.tipo = Random.Range(0, 6);
 
         switch (misionCompletada.posicion)
         {
@@ -279,7 +281,8 @@ public class MissionController : MonoBehaviour
 
     /// <summary>
     /// Checks each slot's goal against the GameManager counters and marks the ones that are met.
-    /// Type 4 completes on the very first check.
+    /// Type 4 completes on the very first check. A mission completed before and not yet swapped
+    /// shows its panel again but is not counted again.
     /// </summary>
     public void ComprobarCompleta()
     {
@@ -287,6 +290,12 @@ public class MissionController : MonoBehaviour
         {
             for (int i = 0; i < 3; i++)
             {
+                if (listaMisiones[i].completada == true)
+                {
+                    panelesMision[i].SetActive(true);
+                    BoolMision[i] = true;
+                    continue;
+                }
                 switch (listaMisiones[i].tipo)
                 {
                     case 0:

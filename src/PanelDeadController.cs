@@ -63,10 +63,10 @@ public class PanelDeadController : MonoBehaviour {
         //TIEMPO
         if (GameManager.gm.totalTime > 60)
         {
-            // Above 60 seconds the time is split into whole minutes and rounded seconds. For
-            // example, 125.6 reads 2' 6''.
-            float m = GameManager.gm.totalTime / 60;
-            float s = GameManager.gm.totalTime % 60;
+            // Above 60 seconds the rounded time is split into whole minutes and seconds. For
+            // example, 125.6 reads 2' 6'' and 119.6 reads 2' 0''.
+            float m = Mathf.RoundToInt(GameManager.gm.totalTime) / 60;
+            float s = Mathf.RoundToInt(GameManager.gm.totalTime) % 60;
             timeText.text = Mathf.FloorToInt(m) + "\' " + Mathf.RoundToInt(s) + "\'\'";
         }
         else

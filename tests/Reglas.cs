@@ -50,8 +50,14 @@ public class Reglas : Partidas
             poner(7);
             gm.misiones.ComprobarCompleta();
             Assert.True(misiones[0].completada, "tipo " + tipo);
+            // A completed mission that waits for its tap shows again, but is not counted again.
+            gm.misiones.panelesMision[0].SetActive(false);
+            gm.misiones.ComprobarCompleta();
+            Assert.True(gm.misiones.panelesMision[0].activeSelf, "tipo " + tipo);
             misiones[0].completada = false;
         }
+        var m = gm.misiones;
+        Assert.Equal(new[] { 2f, 2f, 2f, 2f, 1f, 2f }, new[] { m.contador0, m.contador1, m.contador2, m.contador3, m.contador4, m.contador5 });
     }
 
     [Fact]

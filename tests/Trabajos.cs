@@ -149,6 +149,20 @@ public class Trabajos : Partidas
         Assert.Null(Buscar("PanelMision1"));
         Frames(100);
         Assert.Equal(1, DataSaver.ds.savedData.monedasMisiones);
+
+        // A new mission may be of any type that the other two slots do not hold.
+        var mc = GameManager.gm.misiones;
+        mc.listaMisiones[1].tipo = 4;
+        mc.listaMisiones[2].tipo = 5;
+        var tipos = new HashSet<int>();
+        for (int i = 0; i < 20; i++)
+        {
+            mc.listaMisiones[0].completada = true;
+            mc.panelesMision[0].GetComponent<TactilControlMision1>().mision1 = true;
+            Frames(91);
+            tipos.Add(mc.listaMisiones[0].tipo);
+        }
+        Assert.Contains(tipos, t => t == 2 || t == 3);
     }
 
     [Fact]
@@ -201,6 +215,8 @@ public class Trabajos : Partidas
     public void The_tutorial_goes_from_the_green_battery_through_the_red_stages_to_its_panel()
     {
         Abrir("NuevoItem");
+        // A tutorial scene may carry the missions too: they stay empty there.
+        new GameObject("Misiones").AddComponent<MissionController>();
         var gm = GameManager.gm;
         var etapas = new (string nombre, System.Func<bool> hecha)[]
         {
