@@ -85,8 +85,7 @@ public class MissionController : MonoBehaviour
             }
             for (int i = 0; i < 3; i++)
             {
-                bool disparo = false;
-                BoolMision.Add(disparo);
+                BoolMision.Add(false);
             }
             // Restores the shake state of missions that were already completed in a saved game.
             for (int aa = 0; aa < listaMisiones.Count; aa++)

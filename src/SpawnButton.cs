@@ -57,15 +57,14 @@ public class SpawnButton : MonoBehaviour
         // counter resets, so neither kind exceeds four between resets.
         if(rnd != 1 && contadorVerde < 4 || contadorRojo >= 4)
         {
-            GameObject newButton = redButton;
             // The scale is set on the prefab reference before Instantiate copies it.
-            newButton.transform.localScale = new Vector3(Random.Range(minWidthR, maxWidthR), Random.Range(minHeightR, maxHeightR), 1);
+            redButton.transform.localScale = new Vector3(Random.Range(minWidthR, maxWidthR), Random.Range(minHeightR, maxHeightR), 1);
             contadorVerde++;
             if (contadorRojo >= 4)
             {
                 contadorRojo = 0;
             }
-            return newButton;
+            return redButton;
         }
         else if(rnd == 1 && contadorRojo < 4 || contadorVerde >= 4)
         {
@@ -78,14 +77,13 @@ public class SpawnButton : MonoBehaviour
                 width = Random.Range(1f, 1.3f);
             }
 
-            GameObject newButton = blackButton;
-            newButton.transform.localScale = new Vector3(width, height, 1);
+            blackButton.transform.localScale = new Vector3(width, height, 1);
             contadorRojo++;
             if (contadorVerde >= 4)
             {
                 contadorVerde = 0;
             }
-            return newButton;
+            return blackButton;
         }
         return null;
     }
