@@ -14,7 +14,7 @@ public class MissionController : MonoBehaviour
 
     public bool EnMision;
 
-    //COLUMNA 1: 0：deteriorados ; 1: tiempo ; 2: score ; 3: cargas total ; 4: chorradas ; 5: bloques verdes
+    //COLUMNA 1: 0: deteriorados ; 1: tiempo ; 2: score ; 3: cargas total ; 4: chorradas ; 5: bloques verdes
     public List<Mission> listaMisiones = new List<Mission>();
 
     public List<GameObject> panelesMision = new List<GameObject>();
